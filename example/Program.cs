@@ -14,7 +14,7 @@ for (int frame = 1; !done.gameObject.activeSelf && frame < 6000; frame++) {
     if (frame % 50 == 0)
         Debug.Log($"speed {hud.speed:0.0}, progress {hud.progressT:0%}, paint {hud.paintScore}, bots {string.Join(" ", hud.bots.Where(b => b.shown).Select(b => b.dead ? "out" : $"{b.progress:0%}"))}");
 }
-Debug.Log($"{string.Join("\n", done.rows.Where(row => row != null))}\nPosition {done.position}, score {done.score}");
+Debug.Log($"{string.Join("\n", done.rows.Where(row => row != null))}\nPosition {done.position}, paint {hud.paintScore}, score {done.score}");
 done.OnContinuePressed();
 Program.Frame(false);
 PrintSetUp();
@@ -70,7 +70,6 @@ public partial class Program {
         GameUi ui = New<GameUi>();
         New<GameManager>().gameUi = ui;
         (ui.hudUi, ui.tutorialUi, ui.levelCompleteUi, ui.mainMenuUi, ui.skinColorUi) = (New<HudUi>(), New<TutorialUi>(), New<LevelCompleteUi>(), New<MainMenuUi>(), New<SkinColorUi>());
-        ui.tutorialUi.gameObject.SetActive(false);
         New<SkinColorManager>();
         level.cam = New<GameCamera>(-6, 4);
         Avatar[] avatars = Enumerable.Range(0, 20).Select(lane => New<Avatar>(0, 0, lane, 1, 1, 1)).ToArray();

@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 using static Program;
 
-//One class, as the engine's state is static
 public class GameTests {
     static GameUi Ui => GameManager.Instance.gameUi;
 
@@ -23,7 +22,7 @@ public class GameTests {
         Frames(100);
         float x = Player.transform.position.x;
         Frames(1);
-        Assert.Equal((10, 3, x / 100, (int) x), (Player.Speed, Bots.Count(b => b.avatar.Speed > 0), Ui.hudUi.progressT, Ui.hudUi.paintScore));
+        Assert.Equal((10, 3, x / 100, (int) x, false), (Player.Speed, Bots.Count(b => b.avatar.Speed > 0), Ui.hudUi.progressT, Ui.hudUi.paintScore, Ui.mainMenuUi.gameObject.activeSelf));
         Frames(60, false);
         Assert.Equal(0, Player.Speed);
     }
@@ -71,6 +70,6 @@ public class GameTests {
     public void SlideEndScoresPaintTimesTheSegmentsMultiplier() {
         Load("Level0");
         Frames(600);
-        Assert.Equal((Player.PaintScore * 2, 1), (Ui.levelCompleteUi.score, GameManager.Instance.LevelProgress));
+        Assert.Equal((Player.PaintScore * 2, 1, true, "How to play"), (Ui.levelCompleteUi.score, GameManager.Instance.LevelProgress, Object.FindObjectsOfType<ParticleSystem>()[0].isPlaying, Ui.tutorialUi.text[..11]));
     }
 }
