@@ -101,7 +101,7 @@ public class LevelManager : MonoBehaviour {
             avatar.OnFinishedRaceSlide += OnAvatarFinishedRaceSlide;
         }
 
-        this.UpdateSkinColor(skinColorManager.GetSelectedSkinColor());
+        UpdateSkinColor(skinColorManager.GetSelectedSkinColor());
         skinColorManager.OnSkinColorChanged += UpdateSkinColor;
 
         RefreshAvatarsPosition();
@@ -122,7 +122,7 @@ public class LevelManager : MonoBehaviour {
         // Bot speed rises with the win streak, from playerSpeed - 5 at streak 0 up to playerSpeed
         // at streak 5 or more. Example: maxSpeed 10 gives playerSpeed 11, and streak 2 gives
         // Lerp(6, 11, 0.4) = 8.
-        float botSpeed = Mathf.Lerp(playerSpeed - maxWinStreakBonus, playerSpeed, Mathf.Clamp01((float) winStreak / maxWinStreakBonus));
+        float botSpeed = Mathf.Lerp(playerSpeed - maxWinStreakBonus, playerSpeed, Mathf.Clamp01(winStreak / maxWinStreakBonus));
         Bot[] botsInLevel;
 
         int botsCount = 3;
@@ -286,7 +286,7 @@ public class LevelManager : MonoBehaviour {
             if (avatar.RacePosition == 1) winStreak++;
             else winStreak = 0;
 
-            cam.SetLookTarget(playerAvatar.transform, new Vector3(0, 0, 0));
+            cam.SetLookTarget(playerAvatar.transform, Vector3.zero);
 
             UnsubFromInput();
         }
