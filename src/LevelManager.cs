@@ -302,18 +302,18 @@ public class LevelManager : MonoBehaviour {
             cam.SetLookTarget(null, Vector3.zero);
 
             //Check the current tile in order to apply a multiplier
-            float score = 1;
+            float multiplier = 1;
             // Checks the tile up to 100 units below. If no FinishLineSegment is hit, the
             // multiplier stays 1.
             if (Physics.Raycast(new Ray(avatar.transform.position, Vector3.down), out RaycastHit hit, 100f)) {
                 // The Unity bool check rejects a missing component.
                 if (hit.collider.GetComponent<FinishLineSegment>() is var finishLineSegment && finishLineSegment) {
-                    score = finishLineSegment.multiplier;
+                    multiplier = finishLineSegment.multiplier;
                     finishLineSegment.DoGlowEffect();
                 }
             }
 
-            manager.OnLevelCompleted(avatar.RacePosition, avatar.PaintScore, score);
+            manager.OnLevelCompleted(avatar.RacePosition, avatar.PaintScore, multiplier);
 
             AnalyticsManager.OnLevelCompleted(LevelNumber);
 
